@@ -8,7 +8,7 @@ namespace Common.Querys
         public StringBuilder listaColonias(int idMunicipio)
         {
             StringBuilder sql = new StringBuilder();
-            sql.Append("select A.idColonia, A.descripcion, A.parametro, A.flete, a.fleteDomingo, A.estatus, B.descripcion as municipio, A.codigoPostal,kilometros, costoKm ");
+            sql.Append("select A.idColonia, A.descripcion, A.parametro, A.flete, A.fleteDomingo, A.estatus, B.descripcion as municipio, A.codigoPostal,kilometros, costoKm ");
             sql.Append(string.Format("from {0} A ", Tablas.COLONIA));
             sql.Append(string.Format("inner join {0} B on (A.idMunicipio=B.idMunicipio)", Tablas.MUNICIPIO));
             if (idMunicipio > 0)

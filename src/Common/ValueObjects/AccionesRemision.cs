@@ -1,0 +1,8 @@
+namespace Common.ValueObjects
+{
+    public enum AccionesRemision
+    {
+        BUSCAR_COTIZACION,
+        BUSCAR_REMISION
+    }
+}

@@ -1,0 +1,17 @@
+namespace Common.ValueObjects
+{
+    public enum FlujoPedido
+    {
+        GUARDADO,
+        IMPRESO,
+        PROCESO,
+        CARGANDO,
+        EN_RUTA,
+        ENTREGADO,
+        CANCELADO,
+        BLOQUEADO,
+        CLIENTE,
+        FRENTE,
+        NO_ENTREGADO
+    }
+}
