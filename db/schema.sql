@@ -25,7 +25,7 @@ create table envio (
     idCamion bigint, fechaPago datetime, usuarioPago varchar(50), usuarioClienteLleva varchar(50), fechaClienteLleva datetime,
     costoViaje decimal(12,2), numeroViaje int, viajeCompleto int, viajePagado int, esFaltante int,
     abonoOriginal decimal(12,2), faltanteOriginal decimal(12,2), montoOriginal decimal(12,2),
-    primary key (idEnvio, numeroViaje));
+    primary key (idEnvio));
 create table estado (idEstado bigint primary key auto_increment, descripcion varchar(100));
 create table fallageneraltaller (idFallaGeneralTaller bigint primary key auto_increment, codigoFalla varchar(20), descripcion varchar(250), fallaPadre varchar(20), estatus int, usuarioCreacion varchar(50), fechaCreacion datetime, usuarioModificacion varchar(50), fechaModificacion datetime);
 create table faltante (idFaltante bigint primary key auto_increment, idProducto bigint, idSucursal bigint, reporta varchar(100), estatus int, usuarioCreacion varchar(50), fechaCreacion datetime, usuarioAtencion varchar(50), fechaAtencion datetime);

@@ -80,8 +80,9 @@ namespace Common.Tests
         private MySqlCommand Comando(object sql, object parametros)
         {
             var comando = new MySqlCommand(sql.ToString(), cn);
-            foreach (var p in parametros?.GetType().GetProperties() ?? new System.Reflection.PropertyInfo[0])
-                comando.Parameters.AddWithValue("@" + p.Name, p.GetValue(parametros));
+            var valores = parametros as IDictionary<string, object>
+                ?? parametros?.GetType().GetProperties().ToDictionary(p => p.Name, p => p.GetValue(parametros));
+            foreach (var p in valores ?? new Dictionary<string, object>()) comando.Parameters.AddWithValue("@" + p.Key, p.Value);
             return comando;
         }
 
@@ -100,9 +101,9 @@ namespace Common.Tests
             return filas;
         }
 
-        /// <summary>Los valores de una columna, separados por coma.</summary>
-        protected string Columna(object sql, string columna, object parametros = null) =>
-            string.Join(",", Filas(sql, parametros).Select(f => f[columna]));
+        /// <summary>Las columnas pedidas de cada fila, como "a:b,a:b".</summary>
+        protected string Valores(object sql, object parametros, params string[] columnas) =>
+            string.Join(",", Filas(sql, parametros).Select(f => string.Join(":", columnas.Select(c => f[c]))));
 
         public void Dispose() => cn.Dispose();
     }
