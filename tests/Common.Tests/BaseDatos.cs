@@ -28,7 +28,7 @@ namespace Common.Tests
             var datos = $"--no-defaults --datadir={carpeta}/datos --user={Environment.UserName}";
             Iniciar("mariadb-install-db", $"{datos} --auth-root-authentication-method=normal --skip-test-db").WaitForExit();
             servidor = Iniciar(File.Exists("/usr/sbin/mariadbd") ? "/usr/sbin/mariadbd" : "mariadbd",
-                $"{datos} --socket={carpeta}/mysqld.sock --pid-file={carpeta}/mysqld.pid --skip-networking --skip-log-bin");
+                $"{datos} --socket={carpeta}/mysqld.sock --pid-file={carpeta}/mysqld.pid --skip-networking");
             for (int i = 0; ; i++)
             {
                 try { using var c = Conexion(""); c.Open(); return; }
@@ -36,11 +36,16 @@ namespace Common.Tests
             }
         }
 
-        private static Process Iniciar(string programa, string argumentos) =>
-            Process.Start(new ProcessStartInfo(programa, argumentos) { RedirectStandardOutput = true, RedirectStandardError = true });
+        private static Process Iniciar(string programa, string argumentos)
+        {
+            var proceso = Process.Start(new ProcessStartInfo(programa, argumentos) { RedirectStandardOutput = true, RedirectStandardError = true });
+            proceso.BeginOutputReadLine();
+            proceso.BeginErrorReadLine();
+            return proceso;
+        }
 
         private MySqlConnection Conexion(string baseDatos) =>
-            new MySqlConnection($"Server={carpeta}/mysqld.sock;Protocol=Unix;User ID=root;Database={baseDatos};AllowUserVariables=false");
+            new MySqlConnection($"Server={carpeta}/mysqld.sock;Protocol=Unix;User ID=root;Database={baseDatos}");
 
         public MySqlConnection Nueva()
         {
@@ -104,6 +109,8 @@ namespace Common.Tests
         /// <summary>Las columnas pedidas de cada fila, como "a:b,a:b".</summary>
         protected string Valores(object sql, object parametros, params string[] columnas) =>
             string.Join(",", Filas(sql, parametros).Select(f => string.Join(":", columnas.Select(c => f[c]))));
+
+        protected static string Ordenados(string valores) => string.Join(",", valores.Split(',').Order());
 
         public void Dispose() => cn.Dispose();
     }

@@ -20,7 +20,7 @@ namespace Common.Tests
                 "insert into validacionremisionsucursal (idRemision,idSucursal,estatus,estatusVentas,consecutivo,sucursalDestino,pagado,usuarioPago) values " +
                 "(1,100,2,3,30,300,1,'ana'),(2,200,2,3,31,300,1,'ana'),(3,100,1,0,32,300,0,'');" +
                 "insert into remision (idRemision,consecutivo,estatus,pagado) values (1,30,1,0),(3,32,1,0);" +
-                "insert into envio (idEnvio,numeroViaje,fechaCreacion) values (1,1,now() - interval 5 minute),(2,2,now() - interval 5 minute),(3,1,now());" +
+                "insert into envio (idEnvio,numeroViaje,fechaCreacion) values (1,1,now() - interval 2 minute),(2,2,now() - interval 2 minute),(3,1,now());" +
                 "insert into productoenvio (idEnvio) values (1),(5);" +
                 "insert into validacionenviosucursal (elementoValidacion,idElemento,idSucursal) values (0,1,100),(0,3,100),(0,5,100)");
             Assert.Equal("1", Valores(c.listaMigrar(ModoMovimiento.MIGRAR), new { identificador = 10, modoMovimiento = ModoMovimiento.MIGRAR, idSucursalOrigen = 100 }, "idMovimientoSucursal"));
@@ -33,7 +33,7 @@ namespace Common.Tests
             Assert.Equal("1:3:1:ana,3:1:0:", Valores("select * from remision order by idRemision", null, "idRemision", "estatus", "pagado", "usuarioPago"));
 
             Assert.Equal("1", Valores(c.enviosSucursal(), null, "idElemento"));
-            Assert.Equal("3:3:0,5:0:5", string.Join(",", Valores(c.validacionEnviosproductos(), new { idSucursal = 100 }, "idElemento", "idEnvioValidacion", "idEnvioProductosValidacion").Split(',').Order()));
+            Assert.Equal("3:3:0,5:0:5", Ordenados(Valores(c.validacionEnviosproductos(), new { idSucursal = 100 }, "idElemento", "idEnvioValidacion", "idEnvioProductosValidacion")));
         }
 
         [Fact]
@@ -49,6 +49,23 @@ namespace Common.Tests
             Assert.Equal(2, actualizaciones.Count);
             foreach (var sql in actualizaciones) Ejecutar(sql);
             Assert.Equal("11.00", Valores("select precio from productosucursal where idProducto=1 and idSucursal=100020", null, "precio"));
+        }
+
+        [Fact]
+        public void J22_sucursalesYUsuarios()
+        {
+            Ejecutar("insert into sucursal (idSucursal,descripcion) values (100,'Centro'),(200,'Norte');" +
+                "insert into persona values (1,'F','Ana','Lopez','Diaz'),(2,'F','Beto','Ruiz','Paz'); insert into empleado values (1,1),(2,2);" +
+                "insert into usuario (idUsuario,username,password,idEmpleado) values (1,'beto','x',2),(2,'ana','y',1)");
+            Ejecutar(new ConsultaSucursal().actualizarSucursal(), new { idSucursal = 100, descripcion = "Centro Mty", telefono = "", propietario = "", correo = "", fax = "", rfc = "", cp = "64000", fechaModificacion = System.DateTime.Now, usuarioModificacion = "ana", abreviatura = "CEN", idEstado = 1 });
+            Assert.Equal("Centro Mty:64000,Norte:", Valores("select * from sucursal", null, "descripcion", "cp"));
+
+            var c = new ConsultaUsuario();
+            var usuario = new { idUsuario = 1, intentos = 0, password = "nueva", estatus = 1, idEmpleado = 2, usuarioModificacion = "ana", fechaModificacion = System.DateTime.Now, clavePersonal = "" };
+            Ejecutar(c.actualizarUsuario(true), usuario);
+            Ejecutar(c.actualizarUsuario(false), usuario with { idUsuario = 2, password = "otra", idEmpleado = 1, estatus = 0 });
+            Assert.Equal("nueva:1,y:0", Valores("select * from usuario", null, "password", "estatus"));
+            Assert.Equal("ana:Ana Lopez Diaz,beto:Beto Ruiz Paz", Valores(c.catalogoUsuario(), null, "username", "empleadoStr"));
         }
     }
 }

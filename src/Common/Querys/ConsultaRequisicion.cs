@@ -44,7 +44,7 @@ namespace Common.Querys
          str.Append("chofer=-1, ");
          str.Append("idCamion=-1, ");
          str.Append("comentariosEstatus='' ");
-         str.Append("where idRequisicion=idRequisicion ");
+         str.Append("where idRequisicion=@idRequisicion ");
          str.Append("and consecutivo=@consecutivo ");
 
          return str;
