@@ -73,8 +73,8 @@ namespace Common.Tests
             UsuarioLoginCache.username = "ana";
             Ejecutar("insert into flujoremision (idRemision,numeroViaje,estatus,usuarioProceso) values (1,1,4,'beto'),(2,1,4,'beto')");
             Ejecutar(c.updateFlujoPedido(FlujoPedido.ENTREGADO), new { idRemision = 1, numeroViaje = 1, fechaEntregado = DateTime.Now, observacionEntrega = "ok" });
-            Assert.Equal(1, Ejecutar(c.replicarFlujo(2), new { idRemision = 1, esFaltante = 1, pagado = 1 }));
-            Assert.Equal("1:5:ana:ok:::beto,2:1:::1:1:beto", Valores("select * from flujoremision where idRemision=1 order by numeroViaje", null,
+            Assert.Equal(1, Ejecutar(c.replicarFlujo(2), new { idRemision = 1, esFaltante = 1, pagado = 0 }));
+            Assert.Equal("1:5:ana:ok:::beto,2:1:::1:0:beto", Valores("select * from flujoremision where idRemision=1 order by numeroViaje", null,
                 "numeroViaje", "estatus", "usuarioEntregado", "observacionEntrega", "esFaltante", "pagado", "usuarioProceso"));
         }
 
