@@ -60,9 +60,13 @@ namespace Common.Tests
             Ejecutar(c.guardarFallasOrdenTaller(fallas.GetRange(1, 1)), p);
             Ejecutar(c.guardarFallasOrdenTaller(fallas.GetRange(0, 1)), p with { origen = 2 });
             Assert.Equal("F1:Frenos:2,F1A:Balatas:1", Ordenados(Valores(c.obtenerFallas(), p, "codigoFalla", "descripcion", "origen")));
+            Ejecutar(c.guardarFallasOrdenTaller(new List<FallaGeneralTaller>()), p with { origen = 2 });
+            Assert.Equal("F1A:Balatas:1", Valores(c.obtenerFallas(), p, "codigoFalla", "descripcion", "origen"));
             Ejecutar(c.guardarRefaccionesTaller(new List<RefaccionEnTaller> { new RefaccionEnTaller { idRefaccion = 1, cantidad = 2 } }), p);
             Ejecutar(c.guardarRefaccionesTaller(new List<RefaccionEnTaller> { new RefaccionEnTaller { idRefaccion = 2, cantidad = 3 } }), p);
             Assert.Equal("R2:Balata:3.00", Valores(c.obtenerRefacciones(), p, "codigo", "descripcion", "cantidad"));
+            Ejecutar(c.guardarRefaccionesTaller(new List<RefaccionEnTaller>()), p);
+            Assert.Empty(Filas(c.obtenerRefacciones(), p));
 
             foreach (var (guardar, actualizar, obtener) in new[]
             {

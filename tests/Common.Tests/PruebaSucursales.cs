@@ -22,7 +22,7 @@ namespace Common.Tests
                 "insert into remision (idRemision,consecutivo,estatus,pagado) values (1,30,1,0),(3,32,1,0);" +
                 "insert into envio (idEnvio,numeroViaje,fechaCreacion) values (1,1,now() - interval 2 minute),(2,2,now() - interval 2 minute),(3,1,now());" +
                 "insert into productoenvio (idEnvio) values (1),(5);" +
-                "insert into validacionenviosucursal (elementoValidacion,idElemento,idSucursal) values (0,1,100),(0,3,100),(0,5,100)");
+                "insert into validacionenviosucursal (elementoValidacion,idElemento,idSucursal) values (0,1,100),(0,3,100),(0,5,100),(0,1,200)");
             Assert.Equal("1", Valores(c.listaMigrar(ModoMovimiento.MIGRAR), new { identificador = 10, modoMovimiento = ModoMovimiento.MIGRAR, idSucursalOrigen = 100 }, "idMovimientoSucursal"));
             Assert.Equal("3", Valores(c.listaMigrar(ModoMovimiento.APLICAR), new { identificador = 10, modoMovimiento = ModoMovimiento.APLICAR, idSucursalOrigen = 100 }, "idMovimientoSucursal"));
 

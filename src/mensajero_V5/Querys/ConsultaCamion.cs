@@ -111,6 +111,7 @@ namespace Common.Querys
             var parametros = new List<string>();
             var sql = new StringBuilder();
             sql.Append(string.Format("delete from {0} where idOrdenTaller = @idOrdenTaller and origen=@origen; ", Tablas.ORDEN_TALLER_FALLA));
+            if (fallas.Count == 0) return sql;
             sql.Append(string.Format("insert into {0} ", Tablas.ORDEN_TALLER_FALLA));
             sql.Append("(idOrdenTaller, codigoFalla, origen) values ");
             foreach (FallaGeneralTaller falla in fallas)
@@ -127,6 +128,7 @@ namespace Common.Querys
             var parametros = new List<string>();
             var sql = new StringBuilder();
             sql.Append(string.Format("delete from {0} where idOrdenTaller = @idOrdenTaller; ", Tablas.REFACCION_EN_TALLER));
+            if (refacciones.Count == 0) return sql;
             sql.Append(string.Format("insert into {0} ", Tablas.REFACCION_EN_TALLER));
             sql.Append("(idOrdenTaller, idRefaccion, cantidad) values ");
             foreach (RefaccionEnTaller refaccion in refacciones)
