@@ -88,7 +88,7 @@ namespace Common.Querys
             sql.Append("(idOrdenTaller,idCamion,consecutivo,fechaOrden,tipoOrden,observaciones,tipoProgramacion,tiempoEspera,estatus,idSucursal,usuarioCreacion,fechaCreacion,usuarioModificacion,fechaModificacion) values ");
             sql.Append("(@idOrdenTaller,@idCamion,@consecutivo,@fechaOrden,@tipoOrden,@observaciones,@tipoProgramacion,@tiempoEspera,@estatus,@idSucursal,@usuarioCreacion,@fechaCreacion,@usuarioModificacion,@fechaModificacion); ");
             sql.Append(string.Format("insert into {0} (idOrdenTaller,estatus,comentarioReportado,usuarioReportado,fechaReportado,maquinaReportado) values ", Tablas.FLUJO_ORDEN_TALLER));
-            sql.Append(string.Format("(@idOrdenTaller,@estatus,@comentarioReportado,@usuarioReportado,@fechaReportado,@maquinaReportado) "));
+            sql.Append("(@idOrdenTaller,@estatus,@comentarioReportado,@usuarioReportado,@fechaReportado,@maquinaReportado) ");
             return sql;
         }
 
@@ -116,7 +116,7 @@ namespace Common.Querys
             sql.Append("(idOrdenTaller, codigoFalla, origen) values ");
             foreach (FallaGeneralTaller falla in fallas)
             {
-                parametros.Add(string.Format("(@idOrdenTaller, '{0}', @origen)", escaparTexto(falla.codigoFalla), falla.origen));
+                parametros.Add(string.Format("(@idOrdenTaller, '{0}', @origen)", escaparTexto(falla.codigoFalla)));
             }
             sql.Append(string.Join(",", parametros));
             sql.Append(";");

@@ -206,7 +206,7 @@ namespace Common.Querys
         public StringBuilder replicarFlujo(int numeroViaje,long idEnvio)
         {            
             StringBuilder sentencia = new StringBuilder();
-            sentencia.Append("insert into envio ");    
+            sentencia.Append(string.Format("insert into {0} ", Objetos.Tablas.ENVIO));    
             sentencia.Append(string.Format("select {0},idRemision,consecutivo,fechaEntrega,idSucursalOrigen,tipo,modoEnvio,total,abono,restante,montosCeros,idSucursalDestino, ",idEnvio));
             sentencia.Append("envia,comentarios,1,numeroImpresion,'0001-01-01','0001-01-01','0001-01-01','',-1,-1,'', ");
             sentencia.Append("'','0001-01-01','',usuarioCreacion,fechaCreacion,usuarioModificacion,fechaModificacion,'0001-01-01', ");

@@ -178,7 +178,7 @@ namespace Common.Querys
             sentencia.Append("select A.elementoValidacion, A.idElemento, A.idSucursal, A.fechaCreacion, ");
             sentencia.Append("ifnull(B.idEnvio,0) as idEnvioValidacion, ifnull(C.idEnvio,0) as idEnvioProductosValidacion ");
             sentencia.Append(string.Format("from {0} A  ", Objetos.Tablas.VALIDACION_ENVIO_SUCURSAL));
-            sentencia.Append(string.Format("left join envio B on (A.idElemento=B.idEnvio and A.elementoValidacion=0)  ", Objetos.Tablas.ENVIO));
+            sentencia.Append(string.Format("left join {0} B on (A.idElemento=B.idEnvio and A.elementoValidacion=0)  ", Objetos.Tablas.ENVIO));
             sentencia.Append(string.Format("left join (select idEnvio, count(0) as cuantos from {0} group by idEnvio) C on (A.idElemento=C.idEnvio)  ",Objetos.Tablas.PRODUCTO_ENVIO));
             sentencia.Append("where	A.idSucursal=@idSucursal and (B.idEnvio is null or C.idEnvio is null) ");
             return sentencia;

@@ -143,7 +143,7 @@ namespace Common.Querys
             str.Append(string.Format("left join {0} C on (A.productoPromocion=C.idProducto) ", Tablas.PRODUCTO));
             str.Append(string.Format("left join {0} D on (A.sucursalPromocion=D.idSucursal) ", Tablas.SUCURSAL));
 
-            str.Append(string.Format("where 1=1 ", estatus));
+            str.Append("where 1=1 ");
             if (estatus >= 0)
             {
                 str.Append(string.Format("and A.estatus={0} ", estatus));
@@ -164,7 +164,7 @@ namespace Common.Querys
             StringBuilder str = new StringBuilder();
 
             str.Append("select	distinct C.idLinea, C.descripcion ");
-            str.Append(string.Format("from promocion A ", Tablas.PROMOCION));
+            str.Append(string.Format("from {0} A ", Tablas.PROMOCION));
             str.Append(string.Format("inner	join {0} B on (A.productoBase=B.idProducto) ", Tablas.PRODUCTO));
             str.Append(string.Format("inner	join {0} C on (B.idLinea=C.idLinea) ", Tablas.LINEA));
             str.Append("order	by 1 ");

@@ -16,7 +16,7 @@ namespace Common.Querys
             query.Append("descuento,monto,iva,total,impreso,numeroImpresion,motivoCancelacion, usuarioCreacion, ");
             query.Append("fechaCreacion,usuarioCancelacion,fechaCancelacion,usuarioModificacion,fechaModificacion, chofer, idCamion, ifnull(null, '0001-01-01 00:00:00') as fechaEntrega,atendio ");
             query.Append($"from {Tablas.TRASPASO} ");
-            query.Append($"where idSucursalOrigen=@idSucursalOrigen ");
+            query.Append("where idSucursalOrigen=@idSucursalOrigen ");
             if (idTraspaso > 0L)
             {
                 query.Append("and idTraspaso=@idTraspaso ");
@@ -36,7 +36,7 @@ namespace Common.Querys
             query.Append("descuento,monto,iva,total,impreso,numeroImpresion,motivoCancelacion, usuarioCreacion, ");
             query.Append("fechaCreacion,usuarioCancelacion,fechaCancelacion,usuarioModificacion,fechaModificacion, chofer, idCamion, ifnull(null, '0001-01-01 00:00:00') as fechaEntrega,atendio ");
             query.Append($"from {Tablas.TRASPASO_UNIFORME} ");
-            query.Append($"where idSucursalOrigen=@idSucursalOrigen ");
+            query.Append("where idSucursalOrigen=@idSucursalOrigen ");
             if (idTraspaso > 0L)
             {
                 query.Append("and idTraspasoUniforme=@idTraspasoUniforme ");
@@ -335,7 +335,7 @@ namespace Common.Querys
         public StringBuilder replicarFlujo(int numeroViaje)
         {
             StringBuilder query = new StringBuilder();
-            query.Append("insert into flujoremision ");
+            query.Append($"insert into {Tablas.FLUJO_REMISION} ");
             query.Append($"select idRemision, {(int)FlujoPedido.IMPRESO} , fechaGuardado, fechaImpreso, maquinaImpresion, impresora, usuarioImpresion, now(), usuarioProceso, fechaCargando, '', ");
             query.Append("fechaRuta, '', '', -1, -1, -1, fechaEntregado, '', '', fechaCancelado, usuarioCancelado, ");//no.11
             query.Append($"motivoCancelacion, usuarioClienteLleva, fechaClienteLleva, usuarioFrente, fechaFrente, idSucursalFrente, {numeroViaje},fechaNoEntregado,'','',0,0,@esFaltante,@pagado ");
@@ -450,7 +450,7 @@ namespace Common.Querys
         public StringBuilder buscarNumeroFlujosRemisionEnvio(string tabla)
         {
             StringBuilder query = new StringBuilder();
-            query.Append($"select ifnull(max(numeroViaje),1) as numeroDeViajes ");
+            query.Append("select ifnull(max(numeroViaje),1) as numeroDeViajes ");
             query.Append($"from {tabla} A ");
             query.Append("where idRemision=@idRemision ");
             return query;
