@@ -150,7 +150,7 @@ namespace Common.Querys
             sql.Append("where 1 = 1 ");
             if (todosNoEntregados)
             {
-                sql.Append("and A.estatus not in (5,6) ");
+                sql.Append(string.Format("and A.estatus not in ({0},{1}) ", (int)Common.ValueObjects.EstatusOrdenTaller.ENTREGADO, (int)Common.ValueObjects.EstatusOrdenTaller.CANCELADO));
             }
             else
             {
