@@ -16,7 +16,7 @@ namespace Common.Tests
         private readonly ConsultaCamion c = new ConsultaCamion();
 
         [Fact]
-        public void J23_camiones()
+        public void camiones()
         {
             Ejecutar("insert into camionrefaccion (idCamion,idRefaccion,cantidad) values (1,1,2),(2,2,4);" +
                 "insert into serviciocamion (idServicioCamion,idCamion,descripcion) values (1,1,'Afinacion'),(2,1,'Frenos'),(3,2,'Aceite');" +
@@ -36,7 +36,7 @@ namespace Common.Tests
         }
 
         [Fact]
-        public void J24_ordenDeTaller()
+        public void ordenDeTaller()
         {
             var p = new
             {
@@ -101,7 +101,7 @@ namespace Common.Tests
         }
 
         [Fact]
-        public void J25_catalogoDeFallas()
+        public void catalogoDeFallas()
         {
             foreach (var (codigo, padre) in new[] { ("F1", ""), ("F2", ""), ("F1A", "F1"), ("F2A", "F2"), ("F3A", "F3"), ("F'4", "") })
                 Ejecutar(c.guardarFallaTaller(), new { codigoFalla = codigo, descripcion = codigo, fallaPadre = padre, estatus = 1, usuarioCreacion = "ana", fechaCreacion = DateTime.Now, usuarioModificacion = "ana", fechaModificacion = DateTime.Now });

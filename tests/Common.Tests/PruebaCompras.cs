@@ -12,7 +12,7 @@ namespace Common.Tests
                 "insert into area (idArea,descripcion,idEmpleado,estatus) values (1,'Ventas',1,1),(2,'Almacen',2,1),(3,'Vieja',1,0)");
 
         [Fact]
-        public void J14_ordenesDeCompra()
+        public void ordenesDeCompra()
         {
             Ejecutar("insert into orden (idOrden,consecutivo,tipoOrden,idSucursal,estatus,metodoSurtido,referenciaOrden) values (1,5,1,100,2,1,'R1'),(2,5,2,100,2,1,'R2');" +
                 "insert into uniforme values (7,'U7','Camisa',1);" +
@@ -28,7 +28,7 @@ namespace Common.Tests
         }
 
         [Fact]
-        public void J15_promociones()
+        public void promociones()
         {
             Ejecutar("insert into sucursal (idSucursal,descripcion) values (100,'Centro');" +
                 "insert into promocion (idPromocion,consecutivo,estatus,productoBase,productoPromocion,sucursalPromocion,inicioVigencia,finVigencia) values " +
@@ -44,7 +44,7 @@ namespace Common.Tests
         }
 
         [Fact]
-        public void J16_telefonosYProveedores()
+        public void telefonosYProveedores()
         {
             Ejecutar("insert into telefono values (1,'8181'),(2,'8282');" +
                 "insert into proveedor (idProveedor,idPersona,telefono,estatus) values (1,1,'8181',1),(2,2,'8282',0);" +
@@ -60,7 +60,7 @@ namespace Common.Tests
         }
 
         [Fact]
-        public void J17_areas()
+        public void areas()
         {
             Ejecutar("insert into empleadoarea (idEmpleado,idArea) values (1,1),(2,2)");
             var c = new ConsultaAreas();
@@ -69,7 +69,7 @@ namespace Common.Tests
         }
 
         [Fact]
-        public void J18_requisiciones()
+        public void requisiciones()
         {
             Ejecutar("insert into requisicion (idRequisicion,consecutivo,idSucursal,idAreaOrigen,idAreaDestino,estatus,fechaCreacion,chofer,idCamion) values " +
                 "(1,5,100,1,2,2,'2026-03-02',3,4),(2,5,200,1,2,2,'2026-03-02',3,4),(3,6,100,2,1,4,'2025-01-01',3,4),(4,7,100,1,2,1,'2025-01-01',3,4)");
@@ -81,7 +81,7 @@ namespace Common.Tests
         }
 
         [Fact]
-        public void J19_faltantes()
+        public void faltantes()
         {
             Ejecutar("insert into faltante (idProducto,idSucursal,estatus,fechaCreacion) values (1,100,0,'2026-03-02'),(2,100,1,'2026-03-02'),(1,200,0,'2026-03-02')");
             var c = new ConsultaFaltantes();
@@ -90,7 +90,7 @@ namespace Common.Tests
         }
 
         [Fact]
-        public void J20_adquisiciones()
+        public void adquisiciones()
         {
             Ejecutar("insert into catalogoadquisicion values (1,'Prestamo'),(2,'Uniforme');" +
                 "insert into adquisicionempleado (idEmpleado,codigoConcepto,monto,fechaCreacion) values (1,1,100,'2026-03-01'),(1,2,50,'2026-03-05'),(2,1,70,'2026-03-02');" +

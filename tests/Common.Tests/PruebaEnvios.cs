@@ -15,7 +15,7 @@ namespace Common.Tests
         private readonly ConsultaEnvios c = new ConsultaEnvios();
 
         [Fact]
-        public void J9_enviosEnviadosYRecibidos()
+        public void enviosEnviadosYRecibidos()
         {
             Ejecutar("insert into envio (idEnvio,idRemision,idSucursalOrigen,idSucursalDestino,estatus,fechaCreacion,fechaEntrega,fechaCancelacion,numeroViaje) values " +
                 "(1,1,100,200,0,'2026-03-02','2026-03-05',null,1),(2,2,100,300,6,'2026-01-02','2026-01-03','2026-03-04',1),(3,2,300,100,0,'2026-03-02','2026-03-02',null,1),(4,1,200,100,0,'2026-01-02','2026-01-02',null,1)");
@@ -28,7 +28,7 @@ namespace Common.Tests
         }
 
         [Fact]
-        public void J10_detalleDelEnvio()
+        public void detalleDelEnvio()
         {
             Ejecutar("insert into envio (idEnvio,idRemision,idSucursalOrigen,numeroViaje) values (10,1,100,1),(11,1,100,2),(12,2,200,1);" +
                 "insert into productoenvio (idEnvio,idProducto,cantidad) values (10,1,5),(11,2,3),(12,1,1)");
@@ -40,7 +40,7 @@ namespace Common.Tests
         }
 
         [Fact]
-        public void J11_cobrosYViajes()
+        public void cobrosYViajes()
         {
             Ejecutar("insert into envio (idEnvio,idRemision,consecutivo,tipo,idSucursalOrigen,idSucursalDestino,estatus,fechaCreacion,fechaEnRuta,restante,numeroViaje,abonoOriginal) values " +
                 "(1,1,5,2,100,200,10,'2026-03-02',null,80,1,20),(2,1,6,1,100,200,4,'2026-03-02','2026-03-04',0,1,50),(3,2,7,2,300,100,10,'2026-01-02',null,0,1,0)");

@@ -8,7 +8,7 @@ namespace Common.Tests
         public PruebaLugares(ServidorMariaDB s) : base(s) { }
 
         [Fact]
-        public void J21_municipiosColoniasYTarifas()
+        public void municipiosColoniasYTarifas()
         {
             Ejecutar("insert into estado values (1,'Nuevo Leon'),(2,'Coahuila');" +
                 "insert into municipio values (10,'Monterrey',1,1),(20,'Saltillo',2,1),(11,'Apodaca',1,1);" +

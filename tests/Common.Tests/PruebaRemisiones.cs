@@ -14,7 +14,7 @@ namespace Common.Tests
         private readonly ConsultaRemision c = new ConsultaRemision();
 
         [Fact]
-        public void J3_remisionYSusProductos()
+        public void remisionYSusProductos()
         {
             Ejecutar("insert into remision (idRemision,numeroCotizacion,consecutivo,idSucursal,estatus,sucursalPago) values (1,5,0,100,0,0),(2,6,30,100,3,200),(3,0,30,200,1,0);" +
                 "insert into producto (idProducto,descripcion) values (1,'Cemento'),(2,'Varilla');" +
@@ -34,7 +34,7 @@ namespace Common.Tests
         }
 
         [Fact]
-        public void J4_cotizacionesYRemisiones()
+        public void cotizacionesYRemisiones()
         {
             Ejecutar("insert into persona values (1,'M','Ferreteria Sol',null,null),(2,'F','Ana','Lopez','Diaz');" +
                 "insert into cliente values (1,1),(2,2);" +
@@ -47,7 +47,7 @@ namespace Common.Tests
         }
 
         [Fact]
-        public void J5_edicionDeRemision()
+        public void edicionDeRemision()
         {
             Ejecutar("insert into remision (idRemision,consecutivo,estatus,total) values (1,0,0,100),(2,40,1,100);" +
                 "insert into flujoremision (idRemision,numeroViaje,estatus) values (1,1,5),(2,1,5)");
@@ -68,7 +68,7 @@ namespace Common.Tests
         }
 
         [Fact]
-        public void J6_flujoDeRemision()
+        public void flujoDeRemision()
         {
             UsuarioLoginCache.username = "ana";
             Ejecutar("insert into flujoremision (idRemision,numeroViaje,estatus,usuarioProceso) values (1,1,4,'beto'),(2,1,4,'beto')");
@@ -79,7 +79,7 @@ namespace Common.Tests
         }
 
         [Fact]
-        public void J7_comentariosDeRemision()
+        public void comentariosDeRemision()
         {
             foreach (var (id, texto, elemento) in new[] { (1, "primero", 0), (1, "segundo", 0), (1, "del envio", 1), (2, "otra", 0) })
                 Ejecutar(c.guardarComentarios(0), new { idRemision = id, comentarios = texto, usuarioCreacion = "ana", fechaCreacion = DateTime.Now, elemento });
@@ -88,7 +88,7 @@ namespace Common.Tests
         }
 
         [Fact]
-        public void J8_conceptosCfdi()
+        public void conceptosCfdi()
         {
             Ejecutar("insert into unidadmedida values (1,'H87'),(2,'KGM'); insert into cfdiunidad values (1,'Pieza'),(2,'Kilo');" +
                 "insert into producto (idProducto,descripcion,codigoFiscal,tasaCuota,idUnidadMedida,idUnidad) values (1,'Cemento','30111601',0.16,1,1),(2,'Clavo','31161700',0,2,2);" +

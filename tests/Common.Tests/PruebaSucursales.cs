@@ -12,7 +12,7 @@ namespace Common.Tests
         private readonly ConsultaMovimientoSucursal c = new ConsultaMovimientoSucursal();
 
         [Fact]
-        public void J12_replicacionEntreSucursales()
+        public void replicacionEntreSucursales()
         {
             Ejecutar("insert into movimientosucursal (idMovimientoSucursal,identificador,modoMovimiento,estatus,idSucursalOrigen,codigoModelo) values " +
                 "(1,10,0,0,100,1),(2,10,0,0,200,1),(3,10,1,1,200,1),(4,10,1,1,200,17),(5,5,0,0,100,1),(6,10,1,1,100,1);" +
@@ -37,7 +37,7 @@ namespace Common.Tests
         }
 
         [Fact]
-        public void J13_inventarioYPrecios()
+        public void inventarioYPrecios()
         {
             Ejecutar("insert into producto (idProducto,descripcion,estatus,precioVenta) values (1,'Cemento',1,11),(2,'Arena',1,5),(3,'Viejo',0,1);" +
                 "insert into productosucursal values (1,100010,10,5),(1,100020,12,6),(2,100010,5,1),(2,100020,5,2),(2,100030,5,3),(2,100040,5,4),(2,100050,5,0),(3,100010,1,1)");
@@ -52,7 +52,7 @@ namespace Common.Tests
         }
 
         [Fact]
-        public void J22_sucursalesYUsuarios()
+        public void sucursalesYUsuarios()
         {
             Ejecutar("insert into sucursal (idSucursal,descripcion) values (100,'Centro'),(200,'Norte');" +
                 "insert into persona values (1,'F','Ana','Lopez','Diaz'),(2,'F','Beto','Ruiz','Paz'); insert into empleado values (1,1),(2,2);" +

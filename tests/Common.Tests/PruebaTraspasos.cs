@@ -10,7 +10,7 @@ namespace Common.Tests
         public PruebaTraspasos(ServidorMariaDB s) : base(s) { }
 
         [Fact]
-        public void J1_traspasoYSusProductos()
+        public void traspasoYSusProductos()
         {
             Ejecutar("insert into traspaso (idTraspaso,consecutivo,idSucursalOrigen) values (1,7,100),(2,7,200),(3,8,100);" +
                 "insert into traspasouniforme (idTraspasoUniforme,consecutivo,idSucursalOrigen) values (1,7,100),(2,7,200);" +
@@ -29,7 +29,7 @@ namespace Common.Tests
         }
 
         [Fact]
-        public void J2_flujoDelTraspaso()
+        public void flujoDelTraspaso()
         {
             UsuarioLoginCache.username = "ana";
             Ejecutar("insert into flujotraspaso (idTraspaso,numeroViaje,estatus,usuarioProceso) values (1,1,3,'beto'),(2,1,3,'beto')");
