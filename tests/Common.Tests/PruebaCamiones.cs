@@ -85,19 +85,20 @@ namespace Common.Tests
         }
 
         [Theory]
+        [InlineData(EstatusOrdenTaller.REPORTADO, "Reportado", "")]
         [InlineData(EstatusOrdenTaller.REVISION, "Revision")]
         [InlineData(EstatusOrdenTaller.EN_TALLER, "EnTaller")]
         [InlineData(EstatusOrdenTaller.FINALIZADO, "Finalizado")]
         [InlineData(EstatusOrdenTaller.ENTREGADO, "Entregado")]
         [InlineData(EstatusOrdenTaller.CANCELADO, "Cancelado")]
-        public void avanzarFlujoDeTaller(EstatusOrdenTaller estatus, string etapa)
+        public void avanzarFlujoDeTaller(EstatusOrdenTaller estatus, string etapa, string usuario = "ana")
         {
             Ejecutar("insert into ordentaller (idOrdenTaller,estatus) values (1,1),(2,1); insert into flujoordentaller (idOrdenTaller,estatus) values (1,1),(2,1)");
             Ejecutar(c.avanzarFlujo(new FlujoOrdenTaller { estatus = estatus }), new Dictionary<string, object>
             {
                 ["idOrdenTaller"] = 1, ["estatus"] = (int)estatus, ["comentario" + etapa] = "ok", ["usuario" + etapa] = "ana", ["fecha" + etapa] = DateTime.Now, ["maquina" + etapa] = "pc1"
             });
-            Assert.Equal($"{(int)estatus}:{(int)estatus}:ana,1:1:", Valores($"select A.estatus, B.estatus e, B.usuario{etapa} u from ordentaller A join flujoordentaller B using (idOrdenTaller) order by 1 desc", null, "estatus", "e", "u"));
+            Assert.Equal($"{(int)estatus}:{(int)estatus}:{usuario},1:1:", Valores($"select A.estatus, B.estatus e, B.usuario{etapa} u from ordentaller A join flujoordentaller B using (idOrdenTaller) order by 1 desc", null, "estatus", "e", "u"));
         }
 
         [Fact]
@@ -111,6 +112,7 @@ namespace Common.Tests
             Assert.Equal("3:Balatas:beto", Valores(c.fallasTaller("F1A"), null, "idFallaGeneralTaller", "descripcion", "usuarioModificacion"));
             Assert.Equal("6", Valores(c.fallasTaller("F'4"), null, "idFallaGeneralTaller"));
             Assert.Equal("F1A,F3A", Valores(c.fallasTaller("", "F1", "F2", "F3"), null, "codigoFalla"));
+            Assert.Equal("F1,F2,F'4|F1A", Valores(c.fallasTaller(null), null, "codigoFalla") + "|" + Valores(c.fallasTaller(null, "F1"), null, "codigoFalla"));
         }
     }
 }

@@ -208,7 +208,7 @@ namespace Common.Querys
             var sql = new StringBuilder();
             sql.Append(string.Format("update {0} set estatus=@estatus where idOrdenTaller=@idOrdenTaller; ", Tablas.ORDEN_TALLER));
             sql.Append(string.Format("update {0} ", Tablas.FLUJO_ORDEN_TALLER));
-            sql.Append("set estatus=@estatus, ");
+            sql.Append("set estatus=@estatus ");
             switch (flujo.estatus)
             {
                 case Common.ValueObjects.EstatusOrdenTaller.INICIAL:
@@ -216,31 +216,31 @@ namespace Common.Querys
                 case Common.ValueObjects.EstatusOrdenTaller.REPORTADO:
                     break;
                 case Common.ValueObjects.EstatusOrdenTaller.REVISION:
-                    sql.Append("comentarioRevision=@comentarioRevision, ");
+                    sql.Append(", comentarioRevision=@comentarioRevision, ");
                     sql.Append("usuarioRevision=@usuarioRevision, ");
                     sql.Append("fechaRevision=@fechaRevision, ");
                     sql.Append("maquinaRevision=@maquinaRevision ");
                     break;
                 case Common.ValueObjects.EstatusOrdenTaller.EN_TALLER:
-                    sql.Append("comentarioEnTaller=@comentarioEnTaller, ");
+                    sql.Append(", comentarioEnTaller=@comentarioEnTaller, ");
                     sql.Append("usuarioEnTaller=@usuarioEnTaller, ");
                     sql.Append("fechaEnTaller=@fechaEnTaller, ");
                     sql.Append("maquinaEnTaller=@maquinaEnTaller ");
                     break;
                 case Common.ValueObjects.EstatusOrdenTaller.FINALIZADO:
-                    sql.Append("comentarioFinalizado=@comentarioFinalizado, ");
+                    sql.Append(", comentarioFinalizado=@comentarioFinalizado, ");
                     sql.Append("usuarioFinalizado=@usuarioFinalizado, ");
                     sql.Append("fechaFinalizado=@fechaFinalizado, ");
                     sql.Append("maquinaFinalizado=@maquinaFinalizado ");
                     break;
                 case Common.ValueObjects.EstatusOrdenTaller.ENTREGADO:
-                    sql.Append("comentarioEntregado=@comentarioEntregado, ");
+                    sql.Append(", comentarioEntregado=@comentarioEntregado, ");
                     sql.Append("usuarioEntregado=@usuarioEntregado, ");
                     sql.Append("fechaEntregado=@fechaEntregado, ");
                     sql.Append("maquinaEntregado=@maquinaEntregado ");
                     break;
                 case Common.ValueObjects.EstatusOrdenTaller.CANCELADO:
-                    sql.Append("comentarioCancelado=@comentarioCancelado, ");
+                    sql.Append(", comentarioCancelado=@comentarioCancelado, ");
                     sql.Append("usuarioCancelado=@usuarioCancelado, ");
                     sql.Append("fechaCancelado=@fechaCancelado, ");
                     sql.Append("maquinaCancelado=@maquinaCancelado ");
@@ -398,6 +398,7 @@ namespace Common.Querys
             sql.Append("select idFallaGeneralTaller,codigoFalla,descripcion,estatus,usuarioCreacion,fechaCreacion,usuarioModificacion,fechaModificacion ");
             sql.Append(string.Format("from {0} ", Tablas.FALLA_GENERAL_TALLER));
             sql.Append("where 1=1 ");
+            codigoFalla = codigoFalla ?? "";
             if (codigoFalla.Trim().Length == 0 && fallaPadre.Length == 0)
             {
                 sql.Append("and fallaPadre=''");
